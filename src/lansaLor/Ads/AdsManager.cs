@@ -106,7 +106,7 @@ namespace lansaLor.Ads
 
 	
 
-		List<string> delegateHistory;
+		List<string> delegateHistory = new List<string> ();
 		//X********************** Chartboost Ads Init ****************************************X//
 
 		#region Google Analytics Settings
@@ -439,6 +439,7 @@ namespace lansaLor.Ads
 			if (InappPurchases)
 			{
 				UM_InAppPurchaseManager.Client.OnPurchaseFinished += OnPurchaseFlowFinishedAction;
+				UM_InAppPurchaseManager.Client.OnServiceConnected += OnConnectFinished;
 			}
 
 
@@ -592,7 +593,6 @@ namespace lansaLor.Ads
 
 
 			UM_AdManager.OnInterstitialLoaded += admobInterstitialLoaded;
-			UM_AdManager.OnInterstitialClosed -= admobInterstitialClosed;
 
 		}
 
@@ -755,6 +755,14 @@ namespace lansaLor.Ads
 		/// </summary>
 		public void StartChartboost ()
 		{
+			Chartboost.didFailToLoadRewardedVideo += didFailToLoadRewardedVideo;
+			Chartboost.didDismissRewardedVideo += didDismissRewardedVideo;
+			Chartboost.didCloseRewardedVideo += didCloseRewardedVideo;
+			Chartboost.didClickRewardedVideo += didClickRewardedVideo;
+			Chartboost.didCacheRewardedVideo += didCacheRewardedVideo;
+			Chartboost.shouldDisplayRewardedVideo += shouldDisplayRewardedVideo;
+			Chartboost.didCompleteRewardedVideo += didCompleteRewardedVideo;
+			Chartboost.didDisplayRewardedVideo += didDisplayRewardedVideo;
 			Chartboost.CreateWithAppId (AppID, AppSignature);
 			Invoke ("InitChartboost", 2f);
 		}

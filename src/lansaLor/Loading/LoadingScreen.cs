@@ -37,6 +37,7 @@ namespace lansaLor.Loading
 				if (showAds) {
 					if (asyOperation.progress > 0.5) {
 						showAds = false;						
+						lansaLor.Ads.AdsManager.Instance.OnLoadingScreen ();
 					}
 				}
 

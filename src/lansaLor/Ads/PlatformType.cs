@@ -1,0 +1,8 @@
+namespace lansaLor.Ads
+{
+	public enum PlatformType
+	{
+		Android,
+		IOS
+	}
+}

@@ -1,0 +1,7 @@
+namespace lansaLor.Ads
+{
+	public enum RewardType
+	{
+		Cash
+	}
+}
