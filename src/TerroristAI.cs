@@ -318,8 +318,8 @@ public class TerroristAI : MonoBehaviour
 
     /// <summary>
     /// Damage after death is ignored. The killing hit reports "&lt;part&gt; Shot" to HitAnalyser. A
-    /// hit also alerts the soldier and plays the hit reaction, so shooting an idle soldier wakes
-    /// him.
+    /// hit also alerts the soldier and, unless it killed him, plays the hit reaction, so shooting an
+    /// idle soldier wakes him.
     /// </summary>
     public void ApplyDamage(float _dmg, Vector3 _dir, string _hittedOn)
     {
@@ -344,7 +344,10 @@ public class TerroristAI : MonoBehaviour
             setAlert();
         }
         hit = "Hitted_1";
-        animator.SetTrigger(hit);
+        if (!isDead)
+        {
+            animator.SetTrigger(hit);
+        }
     }
 
     void OnDead(Vector3 dir)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's navigation: the ground is flat and walkable, and an agent walks straight to its destination.
+// Stand-in for the Unity engine's navigation: the ground is the flat, walkable plane y = 0, and an agent walks straight to its destination.
 namespace UnityEngine.AI
 {
 	public class NavMeshAgent : Behaviour
@@ -60,7 +60,7 @@ namespace UnityEngine.AI
 	{
 		public static bool SamplePosition (Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
 		{
-			hit = new NavMeshHit { position = sourcePosition };
+			hit = new NavMeshHit { position = new Vector3 (sourcePosition.x, 0f, sourcePosition.z) };
 			return true;
 		}
 	}

@@ -7,8 +7,9 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name;
 		internal bool destroyed;
+
+		public virtual string name { get; set; }
 
 		public static bool operator == (Object a, Object b)
 		{
@@ -113,7 +114,6 @@ namespace UnityEngine
 			this.name = name;
 			transform = Array.IndexOf (components, typeof(RectTransform)) >= 0 ? new RectTransform () : new Transform ();
 			transform.go = this;
-			transform.name = name;
 			this.components.Add (transform);
 			Engine.objects.Add (this);
 			foreach (Type type in components)
@@ -160,7 +160,6 @@ namespace UnityEngine
 			}
 			Component c = (Component)Activator.CreateInstance (type);
 			c.go = this;
-			c.name = name;
 			components.Add (c);
 			Engine.Sync (this);
 			return c;
@@ -217,6 +216,12 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		internal GameObject go;
+
+		public override string name
+		{
+			get { return go.name; }
+			set { go.name = value; }
+		}
 
 		public GameObject gameObject
 		{
