@@ -58,9 +58,6 @@ public class StoreUIManager : MonoBehaviour
     public void UpdateCash(int amount)
     {
         PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash") + amount);
-        if (CashTxt != null)
-        {
-            CashTxt.text = PlayerPrefs.GetInt("Cash").ToString();
-        }
+        CashTxt.text = PlayerPrefs.GetInt("Cash").ToString();
     }
 }

@@ -45,7 +45,7 @@ public static class LeanTween
 
 	public static LTDescr color (RectTransform rectTransform, Color to, float time)
 	{
-		Graphic graphic = rectTransform == null ? null : rectTransform.GetComponent<Graphic> ();
+		Graphic graphic = rectTransform.GetComponent<Graphic> ();
 		if (graphic == null)
 			return new LTDescr ();
 		Color from = graphic.color;
