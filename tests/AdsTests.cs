@@ -257,12 +257,13 @@ public class AdsTests : World
 		AdsManager.itemPurchasedCallBack += callback;
 		try
 		{
-			typeof(AdsManager).GetMethod (method).Invoke (ads, new object[] { id });
-			int dialogs = Dialogs ().Length, calls = results.Count;
-			typeof(AdsManager).GetMethod (method).Invoke (ads, new object[] { id });
-			Assert.Equal (dialogs + 1, Dialogs ().Length);
+			for (int call = 1; call <= 2; call++)
+			{
+				typeof(AdsManager).GetMethod (method).Invoke (ads, new object[] { id });
+				Assert.Equal (call, Dialogs ().Length);
+				Assert.Equal (result == null ? 0 : call, results.Count);
+			}
 			Assert.All (Dialogs (), d => Assert.Equal (dialog, d));
-			Assert.Equal (result == null ? 0 : calls + 1, results.Count);
 			Assert.All (results, r => Assert.Equal (result + " " + id, r));
 		}
 		finally

@@ -438,7 +438,6 @@ namespace lansaLor.Ads
 			// call attaches it again before buying.
 			if (InappPurchases)
 			{
-				UM_InAppPurchaseManager.Client.OnPurchaseFinished += OnPurchaseFlowFinishedAction;
 				UM_InAppPurchaseManager.Client.OnServiceConnected += OnConnectFinished;
 			}
 
