@@ -33,9 +33,9 @@ public class AdsCalling : MonoBehaviour {
 
     public void showUnityRewardedVideo() {
         if (AdsManager.Instance && AdsManager.Instance.isAvailable_Unity ()) {
-			// The handler is added per call and removed in callBack, so each rewarded video gets
-			// exactly one matching unsubscribe; repeated taps before a result arrive stack
-			// duplicate handlers.
+			// The handler is removed before it is added and again in callBack, so repeated taps
+			// before a result arrives keep one handler and one result shows one dialog.
+			AdsManager.rewardedVideoCallBack -= callBack;
 			AdsManager.rewardedVideoCallBack += callBack;
 			AdsManager.Instance.ShowUnityAds_RewardedVideo(RewardType.Cash, 100);
 		}

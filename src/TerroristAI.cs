@@ -507,10 +507,10 @@ public class TerroristAI : MonoBehaviour
                         {
                             doRun();
                             doShoot(false);
-                            // Compared with tempPose, the destination usually differs because the
-                            // agent snaps it onto the NavMesh. That makes this branch pick a new
-                            // random point almost every frame.
-                            if (agent.destination != tempPose)
+                            // The agent snaps the destination onto the NavMesh, so it is compared
+                            // with tempPose within the 1 unit that counts as near; only a
+                            // destination elsewhere, such as the player, gets a new random point.
+                            if (Vector3.Distance(agent.destination, tempPose) >= 1f)
                             {
                                 tempPose = getRandomPoint(8f);
                                 agent.SetDestination(tempPose);

@@ -25,8 +25,9 @@ public class VideoTasks : MonoBehaviour {
     {
         if (lansaLor.Ads.AdsManager.Instance.isAvailable_Unity())
         {
-            // Subscribed just before showing and removed in the callback, so repeated taps do not
-            // stack handlers once a result arrives.
+            // Removed before subscribing and again in the callback, so repeated taps before a
+            // result keep one handler and one finished video pays once.
+            lansaLor.Ads.AdsManager.rewardedVideoCallBack -= videoCallBack;
             lansaLor.Ads.AdsManager.rewardedVideoCallBack +=  videoCallBack;
             lansaLor.Ads.AdsManager.Instance.ShowUnityAds_RewardedVideo(lansaLor.Ads.RewardType.Cash, 100);
         }

@@ -873,10 +873,10 @@ namespace lansaLor.Ads
 
 			FirebaseAnalytics.Init ();
 			FirebaseAnalytics.SetEnabled (true);
-			// 30 * 1000 * 60 = 1,800,000, which is 30 minutes when read as milliseconds.
-			FirebaseAnalytics.SetMinimumSessionDuration (30 * 1000 * 60);
 			// 1000 * 10 = 10,000, which is 10 seconds when read as milliseconds.
-			FirebaseAnalytics.SetSessionTimeoutDuration (1000 * 10);
+			FirebaseAnalytics.SetMinimumSessionDuration (1000 * 10);
+			// 30 * 1000 * 60 = 1,800,000, which is 30 minutes when read as milliseconds.
+			FirebaseAnalytics.SetSessionTimeoutDuration (30 * 1000 * 60);
 		}
 
 		public void UpdateAnalytics (string ScreenName)
