@@ -12,7 +12,7 @@ public class StoreUIManager : MonoBehaviour
     public float changeSpeed = 2f;
     public Text CashTxt;
     bool canShowMenu;
-    CanvasGroup CCG;
+    CanvasGroup CurrentSubmenuCG;
 
     void Start()
     {
@@ -23,14 +23,14 @@ public class StoreUIManager : MonoBehaviour
     {
         if (canShowMenu)
         {
-            if (CCG.alpha != 1f)
+            if (CurrentSubmenuCG.alpha != 1f)
             {
-                CCG.alpha = Mathf.MoveTowards(CCG.alpha, 1f, Time.deltaTime * changeSpeed);
+                CurrentSubmenuCG.alpha = Mathf.MoveTowards(CurrentSubmenuCG.alpha, 1f, Time.deltaTime * changeSpeed);
             }
             else
             {
-                CCG.interactable = true;
-                CCG.blocksRaycasts = true;
+                CurrentSubmenuCG.interactable = true;
+                CurrentSubmenuCG.blocksRaycasts = true;
                 canShowMenu = false;
             }
         }
@@ -43,7 +43,7 @@ public class StoreUIManager : MonoBehaviour
             if (item.gameObject.name == Name)
             {
                 currentSubmenu = Name;
-                CCG = item;
+                CurrentSubmenuCG = item;
                 canShowMenu = true;
             }
             else

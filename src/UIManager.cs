@@ -32,7 +32,7 @@ public class UIManager : MonoBehaviour
     public string currentSubmenu = "LevelSelection";
     public CanvasGroup[] Submenues;
     bool canShowMenu;
-    CanvasGroup CCG;
+    CanvasGroup CurrentSubmenuCG;
     public string SceneName = string.Empty;
     int currentLevel = 0;
     // Use this for initialization
@@ -133,14 +133,14 @@ public class UIManager : MonoBehaviour
         }
         if (canShowMenu)
         {
-            if (CCG.alpha != 1f)
+            if (CurrentSubmenuCG.alpha != 1f)
             {
-                CCG.alpha = Mathf.MoveTowards(CCG.alpha, 1f, Time.deltaTime * changeSpeed);
+                CurrentSubmenuCG.alpha = Mathf.MoveTowards(CurrentSubmenuCG.alpha, 1f, Time.deltaTime * changeSpeed);
             }
             else
             {
-                CCG.interactable = true;
-                CCG.blocksRaycasts = true;
+                CurrentSubmenuCG.interactable = true;
+                CurrentSubmenuCG.blocksRaycasts = true;
                 canShowMenu = false;
             }
         }
@@ -184,7 +184,7 @@ public class UIManager : MonoBehaviour
             if (item.gameObject.name == Name)
             {
                 currentSubmenu = Name;
-                CCG = item;
+                CurrentSubmenuCG = item;
                 canShowMenu = true;
             }
             else
@@ -221,14 +221,14 @@ public class UIManager : MonoBehaviour
             case "Store":
                 // Back from the store first returns to its Categories submenu, then to the main
                 // menu.
-                StoreUIManager sU= FindObjectOfType<StoreUIManager>();
-                if (sU.currentSubmenu == "Categories")
+                StoreUIManager storeUIManager = FindObjectOfType<StoreUIManager>();
+                if (storeUIManager.currentSubmenu == "Categories")
                 {
                     OpenMenu("MainMenu");
                 }
                 else
                 {
-                    sU.OpenSubmenu("Categories");
+                    storeUIManager.OpenSubmenu("Categories");
                 }
                 break;
         }

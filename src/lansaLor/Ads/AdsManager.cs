@@ -444,7 +444,7 @@ namespace lansaLor.Ads
 
 		}
 
-		public void xyz (string value)
+		public void PrintMessage (string value)
 		{
 			print (value);
 		}

@@ -21,7 +21,7 @@ namespace lansaLor.Ads
 			// Must run before any service starts, because dialogs and the loading screen are
 			// parented to this canvas.
 			AdsManager.Instance.setCanvasParent (CanvasObjRef);
-			AdsManager.Instance.xyz ("Hello world! - InitializingAds");
+			AdsManager.Instance.PrintMessage ("Hello world! - InitializingAds");
 			//--- Admob
 			if (AdsManager.Instance.admobAds)
 			{
