@@ -24,7 +24,7 @@ public class ObjectiveMeta : MonoBehaviour {
 
 	public void CreateItem(string objective){
 
-		GameObject obj =Instantiate (objectiveItemPrefab) as GameObject;
+		GameObject obj =Instantiate (objectiveItemPrefab);
 		obj.GetComponent<ObjectiveItem> ().setObjetive (objective);
 
 		// False keeps the prefab's local layout instead of its world position.

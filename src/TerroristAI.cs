@@ -227,8 +227,7 @@ public class TerroristAI : MonoBehaviour
         NavMeshHit hit;
         // Area mask 1 samples only the first NavMesh area.
         NavMesh.SamplePosition(randomDirection, out hit, radius, 1);
-        Vector3 finalPosition = hit.position;
-        return finalPosition;
+        return hit.position;
     }
 
     void doReload()
@@ -360,7 +359,7 @@ public class TerroristAI : MonoBehaviour
         {
             // DeadBody spawns at the model's pose. Each child Rigidbody receives the hit direction
             // scaled by hitForce as an impulse, so a unit direction gives 25.
-            GameObject go = (GameObject)Instantiate(DeadBody, model.transform.position, model.transform.rotation);
+            GameObject go = Instantiate(DeadBody, model.transform.position, model.transform.rotation);
             Transform[] childs = go.GetComponentsInChildren<Transform>();
             foreach (Transform child in childs)
             {

@@ -621,9 +621,7 @@ namespace lansaLor.Ads
 		/// </summary>
 		public void StartUnityAds ()
 		{
-			string gameId = null;
-
-			gameId = UnityAds_ID;
+			string gameId = UnityAds_ID;
 			if (string.IsNullOrEmpty (gameId))
 			{
 				Debug.LogError ("Failed to initialize Unity Ads. Game ID is null or empty.");
@@ -791,7 +789,7 @@ namespace lansaLor.Ads
 		}
 
 
-		//3. Add code to display the MoreGames screen at any specific point:
+		// Shows the MoreGames screen.
 		public void ShowMoreGames ()
 		{
 			Chartboost.showMoreApps (CBLocation.Default);
@@ -1018,8 +1016,7 @@ namespace lansaLor.Ads
 		/// </summary>
 		public string getLocalizedPrice (string pID)
 		{
-			string price = AndroidInAppPurchaseManager.Client.Inventory.GetProductDetails (pID).LocalizedPrice;
-			return (price);
+			return AndroidInAppPurchaseManager.Client.Inventory.GetProductDetails (pID).LocalizedPrice;
 		}
 
 			
